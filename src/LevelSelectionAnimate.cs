@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Animates the level buttons and unlocks as many as the saved "LevelsComplete" count.
+/// Animates the level buttons and unlocks as many as the saved "LevelsUnlocked" count.
 /// </summary>
 public class LevelSelectionAnimate : MonoBehaviour
 {
@@ -14,7 +14,7 @@ public class LevelSelectionAnimate : MonoBehaviour
     {
         Debug.Log("sasaLevelSelectionAnimate--Start");
         LevelUpdate = true;
-        int GetLevelsComplete = PlayerPrefs.GetInt("LevelsComplete", 1);
+        int GetLevelsComplete = PlayerPrefs.GetInt("LevelsUnlocked", 1);
     }
 
     public void LevelSelectionAnimation()
@@ -30,9 +30,9 @@ public class LevelSelectionAnimate : MonoBehaviour
         if (LevelUpdate)
         {
             
-            // With no saved key this reads 0 and no level unlocks. A count larger than
-            // LevelCompletion throws out of range.
-            int GetLevelsComplete = PlayerPrefs.GetInt("LevelsComplete");
+            // With no saved key the first level unlocks. A count larger than LevelCompletion throws
+            // out of range.
+            int GetLevelsComplete = PlayerPrefs.GetInt("LevelsUnlocked", 1);
 
             for (int i = 0; i < GetLevelsComplete; i++)
             {

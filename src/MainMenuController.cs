@@ -42,10 +42,16 @@ public class MainMenuController : MonoBehaviour
 
     public void ShowAd()
     {
+        Advertisement.Show("rewardedVideo", new ShowOptions { resultCallback = AdCallbackhanler });
     }
 
     private void AdCallbackhanler(ShowResult result)
     {
+        // Only a video watched to the end is rewarded; a skipped or failed one gives nothing.
+        if (result == ShowResult.Finished)
+        {
+            RewardComplete();
+        }
     }
 
     public void RewardComplete()
@@ -145,7 +151,7 @@ public class MainMenuController : MonoBehaviour
         // 3s, fade in 1s, then level select opens.
         yield return new WaitForSeconds(1f);
         FadePanel.GetComponent<EasyTween>().OpenCloseObjectAnimation();//out
-        StartCoroutine("loading1Ad");
+        StartCoroutine("MainMenuAd");
         loading.SetActive(true);
         MMPanel.SetActive(false);
         yield return new WaitForSeconds(3f);

@@ -11,13 +11,12 @@ public class PlayerPrefsX : MonoBehaviour
     public static bool GetBool(string name)
     {
         Debug.Log("!$! PlayerPrefsX GetBool ============== " + name);
-        // Both getters always return false whatever is stored, so callers never see a true value.
-        return false;
+        return PlayerPrefs.GetInt(name) == 1;
     }
 
     public static bool GetBool(string name, bool defaultValue)
     {
         Debug.Log("!$! PlayerPrefsX GetBool ============== " + name);
-        return false;
+        return PlayerPrefs.GetInt(name, defaultValue ? 1 : 0) == 1;
     }
 }

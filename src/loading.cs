@@ -37,7 +37,6 @@ public class loading : MonoBehaviour {
             yield return new WaitForSeconds(2f);
             Mainmenu.GetComponent<MainMenuController>().MMPanel.SetActive(true);
             Mainmenu.SetActive(true);
-            MainMenuController.isSecondLoad = true;
             MainMenuController.MMC.Start_MainMenu();
 
             MainMenuController.MMC.CallMainMenuAd();
@@ -67,6 +66,7 @@ public class loading : MonoBehaviour {
             fadePanel.GetComponent<PlayUIAnim>().PlayAnim();
             Mainmenu.GetComponent<MainMenuController>().MMPanel.SetActive(true);
             Mainmenu.SetActive(true);
+            MainMenuController.isSecondLoad = true;
             MainMenuController.MMC.Start_MainMenu();
             MainMenuController.MMC.CallMainMenuAd();
             for (int i = 0; i < MainMenuController.MMC.MMItems.Length; i++)
