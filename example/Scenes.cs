@@ -127,7 +127,7 @@ public static class Scenes
         ui.GameOverMenu.AddListener(ui.GameOver.GetComponent<EasyTween>().OpenCloseObjectAnimation);
 
         var levels = Obj<SceneController>("Levels");
-        var level1 = Enumerable.Range(1, 12).Select(i => Obj("Level " + i, levels.gameObject, false)).First();
+        var level1 = Enumerable.Range(1, 12).Select(i => Obj("Level " + i, levels.gameObject, false)).ToArray()[0];
         var shocks = Obj<Shocks>("Defibrillator", level1);
         Add<Animation>(shocks.gameObject);
         shocks.Push = Obj<Button>("Push", shocks.gameObject);
