@@ -28,11 +28,12 @@ public abstract class GameTest
         Engine.Frame();
     }
 
-    /// <summary>An empty level scene (build index 1), for a test to build its own objects in.</summary>
-    protected static void EmptyLevel()
+    /// <summary>Level 1 of the level scene, started.</summary>
+    protected static GameManager Level()
     {
-        SceneManager.LoadScene(1);
-        Engine.Frame();
+        PlayerPrefs.SetInt("Level", 1);
+        Load(1);
+        return Find<GameManager>("GameManager");
     }
 
     protected static T Find<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();

@@ -8,14 +8,6 @@ using static Scenes;
 
 public class LevelTests : GameTest
 {
-    /// <summary>Level 1 of the level scene, started.</summary>
-    static GameManager Level()
-    {
-        PlayerPrefs.SetInt("Level", 1);
-        Load(1);
-        return Find<GameManager>("GameManager");
-    }
-
     static vThirdPersonController Player(GameManager gm) => gm.Character.GetComponent<vThirdPersonController>();
 
     [Fact]
