@@ -27,9 +27,11 @@ public static class Scenes
     /// <summary>An object with a component of type T, which is returned.</summary>
     public static T Obj<T>(string name, GameObject parent = null, bool active = true) where T : Component => Add<T>(Obj(name, parent, active));
 
+    /// <summary>Activates the new objects, children before parents, so a parent's Awake and OnEnable see
+    /// its whole active hierarchy, as in a loaded scene.</summary>
     public static void Play()
     {
-        foreach (var go in toActivate) go.SetActive(true);
+        for (int i = toActivate.Count - 1; i >= 0; i--) toActivate[i].SetActive(true);
         toActivate.Clear();
     }
 
