@@ -110,7 +110,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Retry()
+    public void LeaveOrReplay()
     {
         var gm = Level();
         gm.UI.PausePlayer();
