@@ -91,8 +91,9 @@ public class MiniGameTests : GameTest
         Assert.Equal("Space", keyboard.transform.Find("Space").GetChild(0).GetComponent<Text>().text);
         Type(keyboard, "1", "2", "3");
         Assert.Equal("12|", keyboard.Amount.text);
-        Type(keyboard, "<", "2");
-        Assert.Equal("12|", keyboard.Amount.text);
+        Type(keyboard, "<");
+        Assert.Equal("1|", keyboard.Amount.text);
+        Type(keyboard, "2");
 
         keyboard.CurrentActiveText(keyboard.CustomerName.gameObject);
         Assert.Equal("12", keyboard.Amount.text);
