@@ -130,18 +130,24 @@ public class MiniGameTests : GameTest
         Assert.True(keyboard.transform.Find("1").GetComponent<Button>().interactable);
     }
 
-    [Fact]
-    public void BloodPressure()
+    static BloodPressure Pump(float fill)
     {
         var pressure = Obj<BloodPressure>("BloodPressure");
         pressure.Bar = Obj<Image>("Bar", pressure.gameObject);
-        pressure.Bar.fillAmount = 0;
+        pressure.Bar.fillAmount = fill;
         pressure.pumpBTN = Obj<Button>("Pump", pressure.gameObject);
         pressure.HintClose = Obj("Hint", pressure.gameObject);
-        int completed = 0;
-        pressure.Mission_Completed.AddListener(() => completed++);
         Play();
         Engine.Frame();
+        return pressure;
+    }
+
+    [Fact]
+    public void BloodPressure()
+    {
+        var pressure = Pump(0);
+        int completed = 0;
+        pressure.Mission_Completed.AddListener(() => completed++);
         for (int i = 0; i < 10; i++) pressure.PumpPressure();
         Engine.Frame();
         Assert.False(pressure.pumpBTN.interactable);
@@ -160,12 +166,7 @@ public class MiniGameTests : GameTest
     [Fact]
     public void BloodPressureOutsideTheBandDrainsFast()
     {
-        var pressure = Obj<BloodPressure>("BloodPressure");
-        pressure.Bar = Obj<Image>("Bar", pressure.gameObject);
-        pressure.Bar.fillAmount = 0.2f;
-        pressure.pumpBTN = Obj<Button>("Pump", pressure.gameObject);
-        Play();
-        Engine.Frame();
+        var pressure = Pump(0.2f);
         pressure.PumpPressure();
         Engine.Run(1);
         Assert.Equal(0.3f - 50 * 0.005f, pressure.Bar.fillAmount, 3);
