@@ -209,8 +209,17 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Finds a message method by name, private ones included, as Unity does.</summary>
+        static readonly Dictionary<(Type, string, int), MethodInfo> methodCache = new Dictionary<(Type, string, int), MethodInfo>();
+
+        /// <summary>Finds a message method by name, private ones included, as Unity does; looked up once a type.</summary>
         internal static MethodInfo FindMethod(Type type, string name, int argumentCount)
+        {
+            var key = (type, name, argumentCount);
+            if (!methodCache.TryGetValue(key, out MethodInfo found)) methodCache[key] = found = LookUpMethod(type, name, argumentCount);
+            return found;
+        }
+
+        static MethodInfo LookUpMethod(Type type, string name, int argumentCount)
         {
             const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
             for (; type != null; type = type.BaseType)
