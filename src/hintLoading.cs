@@ -11,7 +11,7 @@ public class hintLoading : MonoBehaviour
     public bool isLinear;
     void Start()
     {
-        
+        StartCoroutine(ShowHints());
     }
 
     public IEnumerator ShowHints()

@@ -38,8 +38,8 @@ public class PropTests : GameTest
         Engine.Run(0.1f);
         Assert.False(image.enabled);
 
-        hints.StartCoroutine(hints.ShowHints());
-        Engine.Run(3.05f);
+        Assert.Equal("", hints.hint_text.GetComponent<Text>().text);
+        Engine.Run(1.45f);
         Assert.Equal("b", hints.hint_text.GetComponent<Text>().text);
         hints.StartCoroutine(hints.ShowHints());
         Engine.Run(3.05f);
