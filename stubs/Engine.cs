@@ -72,7 +72,7 @@ namespace UnityEngine
                 sceneToLoad = null;
                 foreach (var go in objects.Where(go => go.transform.parent == null && !go.keepOnLoad).ToArray()) DestroyNow(go);
                 sceneIndex = index;
-                SceneManager.RaiseSceneLoaded(new Scene(index, index < BuildScenes.Length ? BuildScenes[index] : ""));
+                SceneManager.RaiseSceneLoaded(new Scene(index));
             }
         }
 
@@ -159,14 +159,14 @@ namespace UnityEngine
             }
         }
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (!owner.gameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { owner = owner, routine = routine, methodName = methodName };
+            var co = new Coroutine { owner = owner, routine = routine };
             coroutines.Add(co);
             Step(co);
             return co;

@@ -13,7 +13,6 @@ namespace UnityEngine
         public void SetBool(string name, bool value) => parameters[name] = value;
         public bool GetBool(string name) => parameters.TryGetValue(name, out object value) && value is bool b && b;
         public void SetFloat(string name, float value) => parameters[name] = value;
-        public float GetFloat(string name) => parameters.TryGetValue(name, out object value) && value is float f ? f : 0;
         public void SetTrigger(string name) => parameters[name] = true;
         public void Play(string stateName) { }
         public void SetIKPositionWeight(AvatarIKGoal goal, float value) { }
@@ -36,7 +35,7 @@ namespace UnityEngine
         readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 
         public AnimationState this[string name] => states.TryGetValue(name, out var state) ? state : states[name] = new AnimationState();
-        public bool Play() => true;
+        public void Play() { }
         public void CrossFade(string animation) { }
     }
 
@@ -116,7 +115,6 @@ namespace UnityEngine
     public class SpriteRenderer : Component
     {
         public Color color { get; set; } = Color.white;
-        public Sprite sprite { get; set; }
     }
 
     public static class Gizmos

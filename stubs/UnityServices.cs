@@ -9,11 +9,8 @@ namespace UnityEngine
     public static class Time
     {
         public static float timeScale { get; set; } = 1;
-        public static float time => (float)Engine.time;
         public static float deltaTime => Engine.inFixedUpdate ? fixedDeltaTime : Engine.FrameTime * timeScale;
-        public static float unscaledDeltaTime => Engine.FrameTime;
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float realtimeSinceStartup => (float)Engine.unscaledTime;
     }
 
     public enum KeyCode { None = 0, Escape = 27, B = 98, K = 107 }
@@ -48,17 +45,9 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; private set; } = 1024;
-        public static int height { get; private set; } = 576;
-        public static bool fullScreen { get; private set; }
         public static int sleepTimeout { get; set; }
 
-        public static void SetResolution(int width, int height, bool fullscreen)
-        {
-            Screen.width = width;
-            Screen.height = height;
-            fullScreen = fullscreen;
-        }
+        public static void SetResolution(int width, int height, bool fullscreen) { }
     }
 
     public static class SleepTimeout
@@ -71,14 +60,12 @@ namespace UnityEngine.SceneManagement
 {
     public struct Scene
     {
-        public Scene(int buildIndex, string name)
+        public Scene(int buildIndex)
         {
             this.buildIndex = buildIndex;
-            this.name = name;
         }
 
         public int buildIndex { get; }
-        public string name { get; }
     }
 
     public enum LoadSceneMode { Single, Additive }
@@ -113,7 +100,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
 
         public void Invoke()
         {
