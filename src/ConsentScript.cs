@@ -44,7 +44,10 @@ public class ConsentScript : MonoBehaviour// consent scene
         }
 
         Firebase.Analytics.FirebaseAnalytics.SetAnalyticsCollectionEnabled(true);
-        Yes(); //For analytics
+        if (PlayerPrefs.GetInt("setConsent", 1) == 1) // a refusal stored by No or Decline stands
+        {
+            Yes(); //For analytics
+        }
     }
 
     public void openPrivacyPolicy()

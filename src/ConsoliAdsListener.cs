@@ -337,12 +337,11 @@ public class ConsoliAdsListener : MonoBehaviour
     }
 
     /// <summary>
-    /// Completion is reported on close as well as in didCompleteRewardedVideoEvent, so
-    /// onRewardedVideoAdCompleted can run twice for one view.
+    /// Completion is reported only by didCompleteRewardedVideoEvent, so a video closed early
+    /// earns no reward.
     /// </summary>
     public void didCloseRewardedVideoEvent(String location)
     {
-        ConsoliAds.Instance.onRewardedVideoAdCompleted (AdNetworkName.CONSOLIADSREWARDEDVIDEO);
         ConsoliAds.Instance.onAdClosed (AdNetworkName.CONSOLIADSREWARDEDVIDEO, AdFormat.REWARDED);
     }
 

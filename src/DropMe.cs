@@ -26,7 +26,10 @@ public class DropMe : MonoBehaviour, IDropHandler, IPointerEnterHandler, IPointe
     }
     public void OnDrop (PointerEventData data){
         // The tint is reset before any early return, so every drop clears the highlight.
-        containerImage.color = normalColor;
+        if (containerImage != null)
+        {
+            containerImage.color = normalColor;
+        }
         if (receivingImage == null)
         {
             return;

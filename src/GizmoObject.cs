@@ -18,6 +18,6 @@ public class GizmoObject : MonoBehaviour
 		// The cube is drawn after the matrix is set, so it follows the object's rotation.
 		Matrix4x4 rotationMatrix = Matrix4x4.TRS (transform.position, transform.rotation, Vector3.one * GSize);
 		Gizmos.matrix = rotationMatrix;
-		Gizmos.DrawCube (Vector3.zero, Vector3.one * GSize);
+		Gizmos.DrawCube (Vector3.zero, Vector3.one);
 	}
 }

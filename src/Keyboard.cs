@@ -17,6 +17,7 @@ public class Keyboard : MonoBehaviour
     public string CursorMov = "|";
     public EasyTween Loading;
     private bool AllowCursorBlink = true;
+    private IEnumerator Blink;
 
     [System.Serializable]
     public class TriggerEvent : UnityEvent { }
@@ -37,7 +38,7 @@ public class Keyboard : MonoBehaviour
         // character.
         ActiveTextField.text = ActiveTextField.text + CursorMov;
         Debug.Log("!$! Keyboard OnEnable text = " + ActiveTextField.text);
-        StartCoroutine(CursorBlink());
+        StartCoroutine(Blink = CursorBlink());
     }
 
     private void Update()
@@ -87,9 +88,8 @@ public class Keyboard : MonoBehaviour
     public void CheckSolution()
     {
         AllowCursorBlink = false;
-        // StopCoroutine with a new enumerator does not stop the running loop; the AllowCursorBlink
-        // flag is what pauses it.
-        StopCoroutine(CursorBlink());
+        // Stops the running blink loop; a single new one starts once the fields are settled.
+        StopCoroutine(Blink);
         if (ActiveTextField.text.Length > 0)
         {
             string LastChr = ActiveTextField.text.Substring((ActiveTextField.text.Length - 1), 1);
@@ -120,7 +120,7 @@ public class Keyboard : MonoBehaviour
         else
         {
             // Each wrong field is cleared and shows its first sibling. The last wrong one in the
-            // order Amount, CustomerName, AccountNumber becomes the active field.
+            // order Amount, CustomerName, AccountNumber becomes the active field, with its cursor slot.
             if (Amount.text.ToString() != Amount.GetComponent<TextField>().TextFieldInfo)
             {
                 Amount.transform.parent.GetChild(0).gameObject.SetActive(true);
@@ -139,9 +139,10 @@ public class Keyboard : MonoBehaviour
                 AccountNumber.text = string.Empty;
                 ActiveTextField = AccountNumber;
             }
+            ActiveTextField.text = CursorMov;
         }
         AllowCursorBlink = true;
-        StartCoroutine(CursorBlink());
+        StartCoroutine(Blink = CursorBlink());
     }
 
     IEnumerator EndWait()
@@ -207,6 +208,6 @@ public class Keyboard : MonoBehaviour
                 ActiveTextField.text = X + " ";
             }
         }
-        StartCoroutine(CursorBlink());
+        StartCoroutine(Blink = CursorBlink());
     }
 }

@@ -40,16 +40,16 @@ public class MoveMe : MonoBehaviour
                 if (Rotated == WhichRotate.rotateY)
                 {
                     // Joystick input fully replaces the set rotation. With speed 180, an axis
-                    // value of 1 gives 32400 degrees per second.
-                    rotation.y = horsejoystick.GetAxis("Vertical") * 180 * speed;
+                    // value of 1 gives 180 degrees per second.
+                    rotation.y = horsejoystick.GetAxis("Vertical") * speed;
                 }
                 if (Rotated == WhichRotate.rotateX)
                 {
-                    rotation.x = horsejoystick.GetAxis("Vertical") * 180 * speed;
+                    rotation.x = horsejoystick.GetAxis("Vertical") * speed;
                 }
                 if (Rotated == WhichRotate.rotateZ)
                 {
-                    rotation.z = horsejoystick.GetAxis("Vertical") * 180 * speed;
+                    rotation.z = horsejoystick.GetAxis("Vertical") * speed;
                 }
             }
 

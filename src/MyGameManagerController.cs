@@ -15,12 +15,12 @@ public class MyGameManagerController : MonoBehaviour
 
     public static MyGameManagerController GetInstance()
     {
-        // instance stays null until Start, so calls before then each build a new object.
+        // instance is set as the object is built, so later calls reuse it even before its Start.
         if (instance == null)
         {
             Debug.Log("lordetec--MyGameManagerController--创建控制类");
             GameObject gm = new GameObject();
-            gm.AddComponent<MyGameManagerController>();
+            instance = gm.AddComponent<MyGameManagerController>();
             gm.name = "MyGameManagerController";
             gm.SetActive(true); // 激活游戏对象
             Object.DontDestroyOnLoad(gm.gameObject);

@@ -383,9 +383,9 @@ public class PickObjects : MonoBehaviour
         {
             count = 0;
             Spray.interactable = true; // To be clicked again
-            // The mission counts only on the click that finishes filling, but each click after
-            // that repeats it, since alpha stays at or above 1.
-            if (WallPaint.color.a >= 1f)
+            // The mission counts only on the click that finishes filling: its limit steps of 0.1
+            // started below full alpha.
+            if (WallPaint.color.a >= 1f && WallPaint.color.a - 0.1f * limit < 1f)
             {
                 gm.MissionIncrement();
             }
@@ -438,6 +438,7 @@ public class PickObjects : MonoBehaviour
             if (CurrentBox.tag == "Car")
             {
                 gameObject.GetComponentInParent<Animator>().SetBool("PickCar", false);
+                CurrentBox.GetComponent<Rigidbody>().isKinematic = false; // a kinematic body ignores forces
                 CurrentBox.GetComponent<Rigidbody>().AddForce(transform.up * 2, ForceMode.VelocityChange);
                 CurrentBox.GetComponent<Rigidbody>().AddForce(transform.forward * 7, ForceMode.VelocityChange);
             }

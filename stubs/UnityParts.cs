@@ -49,7 +49,7 @@ namespace UnityEngine
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
-            if (mode == ForceMode.VelocityChange) velocity += force;
+            if (mode == ForceMode.VelocityChange && !isKinematic) velocity += force; // a kinematic body takes no force
         }
     }
 

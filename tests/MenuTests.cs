@@ -39,6 +39,8 @@ public class MenuTests : GameTest
         consent.ShowConsentDialog();
         Assert.True(consent.dialog.activeSelf);
         Assert.Contains("OpenURL " + consent.PrivacyLink, Log(consent.openPrivacyPolicy));
+        Load(0);
+        Assert.False(ConsentScript.getuserconsent());
     }
 
     [Fact]
@@ -298,6 +300,15 @@ public class MenuTests : GameTest
         Engine.Run(1.1f);
         Assert.False(load.gameObject.activeSelf);
         Assert.Equal(new[] { true, true, false }, select.LevelCompletion.Select(b => b.GetComponent<Button>().interactable));
+
+        PlayerPrefs.DeleteAll();
+        var fresh = Obj<LevelSelectionAnimate>("FreshInstall");
+        var first = Obj<Button>("Level1", fresh.gameObject);
+        first.interactable = false;
+        fresh.LevelCompletion = new[] { first.gameObject };
+        Play();
+        Engine.Run(0.05f);
+        Assert.True(first.interactable);
     }
 
     [Theory]

@@ -123,11 +123,13 @@ public class MiniGameTests : GameTest
         Type(keyboard, "1", "2");
         keyboard.CheckSolution();
         Assert.Equal("12", keyboard.Amount.text);
-        Assert.Equal("", keyboard.AccountNumber.text);
+        Assert.Equal("|", keyboard.AccountNumber.text);
         Assert.True(keyboard.AccountNumber.transform.parent.GetChild(0).gameObject.activeSelf);
         Assert.False(keyboard.Amount.transform.parent.GetChild(0).gameObject.activeSelf);
         Assert.Same(keyboard.AccountNumber, keyboard.ActiveTextField);
         Assert.True(keyboard.transform.Find("1").GetComponent<Button>().interactable);
+        Type(keyboard, "1");
+        Assert.Equal("1|", keyboard.AccountNumber.text);
     }
 
     static BloodPressure Pump(float fill)
@@ -288,7 +290,7 @@ public class MiniGameTests : GameTest
     }
 
     [Fact]
-    public void DropWithTheWrongIdDoesNothing()
+    public void DropWithTheWrongIdDoesNothingAndNoFrameIsNeeded()
     {
         var gm = Level();
         var (slot, item) = BuildDragAndDrop(3);
@@ -300,5 +302,9 @@ public class MiniGameTests : GameTest
         Assert.True(GameObject.Find("icon"));
         slot.OnPointerExit(data);
         Assert.Equal(Color.white, slot.containerImage.color);
+        slot.containerImage = null;
+        item.imageID = 2;
+        slot.OnDrop(data);
+        Assert.Equal(1, gm.BoxesDelivered);
     }
 }

@@ -71,10 +71,10 @@ public class PropTests : GameTest
         actor.UseUpperBody = true;
         actor.UpperBodyName = "Upper";
         Play();
-        spinner.horsejoystick.SetAxis("Vertical", 1 / 3240f);
+        spinner.horsejoystick.SetAxis("Vertical", 0.25f);
         Engine.Run(1);
         Assert.Equal(2f, mover.transform.position.z, 1);
-        Assert.Equal(10f, spinner.transform.eulerAngles.y, 1);
+        Assert.Equal(45f, spinner.transform.eulerAngles.y, 1);
         Assert.Equal(new Vector3(1, 0, 0), arrow.transform.forward);
 
         var pillar = Obj("Pillar");
@@ -217,7 +217,8 @@ public class PropTests : GameTest
         listener.didCompleteRewardedVideoEvent("{\"reward\":\"5\"}");
         Assert.Equal("onRewardedVideoAdCompleted CONSOLIADSREWARDEDVIDEO", ads.LastEvent);
         string closed = Log(() => listener.didCloseRewardedVideoEvent("main"));
-        Assert.True(closed.IndexOf("onRewardedVideoAdCompleted CONSOLIADSREWARDEDVIDEO") < closed.IndexOf("onAdClosed CONSOLIADSREWARDEDVIDEO REWARDED"));
+        Assert.DoesNotContain("onRewardedVideoAdCompleted", closed);
+        Assert.Equal("onAdClosed CONSOLIADSREWARDEDVIDEO REWARDED", ads.LastEvent);
         string revmob = Log(listener.RewardedVideoCompleted);
         Assert.Contains("onAdShowSuccess REVMOBREWARDEDVIDEO REWARDED", revmob);
         Assert.Equal("onAdClosed REVMOBREWARDEDVIDEO REWARDED", ads.LastEvent);
