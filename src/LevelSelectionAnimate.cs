@@ -14,7 +14,6 @@ public class LevelSelectionAnimate : MonoBehaviour
     {
         Debug.Log("sasaLevelSelectionAnimate--Start");
         LevelUpdate = true;
-        int GetLevelsComplete = PlayerPrefs.GetInt("LevelsUnlocked", 1);
     }
 
     public void LevelSelectionAnimation()

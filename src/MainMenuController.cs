@@ -245,7 +245,7 @@ public class MainMenuController : MonoBehaviour
         yield return new WaitForSeconds(2f);
         // The chosen level is saved under "Level" just before the scene loads, so the next scene
         // can read it back.
-        PlayerPrefs.SetInt("Level", (int)currentLevel);
+        PlayerPrefs.SetInt("Level", currentLevel);
         // Loads by build index 1, so the gameplay scene has to keep that position in the build
         // settings.
         SceneManager.LoadSceneAsync(1);

@@ -36,7 +36,6 @@ public class SC_Manager : MonoBehaviour
 			DontDestroyOnLoad(gameObject);
 		}
 
-		PlayerPrefsX ppx = new PlayerPrefsX();
 		ShowRateUs = PlayerPrefsX.GetBool ("isShowRateUs", true);
 		LevelsUnlocked = PlayerPrefs.GetInt ("LevelsUnlocked", 1);
 		RPU_LevelsPlayed = PlayerPrefs.GetInt("PlayedLevelsCount", 0);

@@ -78,7 +78,7 @@ public class loading : MonoBehaviour {
         }
         // FindObjectsOfTypeAll also returns inactive objects, so PrivacyPolicy is found even when
         // hidden.
-        foreach (Transform obj in Resources.FindObjectsOfTypeAll<Transform>() as Transform[])
+        foreach (Transform obj in Resources.FindObjectsOfTypeAll<Transform>())
         {
             Debug.Log("!$! *** " + obj.name);
             if (obj.name.Equals ("PrivacyPolicy")) {
