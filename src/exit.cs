@@ -11,13 +11,13 @@ public class exit : MonoBehaviour
     /// <summary>
     /// Holds the surviving exit object across scenes; later copies destroy themselves.
     /// </summary>
-    public static GameObject instanc;
+    public static GameObject instance;
     void Start()
     {
-        if (instanc == null)
+        if (instance == null)
         {
             DontDestroyOnLoad(this.gameObject);
-            instanc = this.gameObject;
+            instance = this.gameObject;
         }
         else
         {
